@@ -73,6 +73,8 @@ namespace MusicSite
             // cross-thread checks are turned off.
             CheckForIllegalCrossThreadCalls = false;//关闭对错误的线程调用方式的捕获（捕获并非阻止，而是阻止后输出log）
             notifyIcon1.Visible = false;            
+            //读取配置文件
+            UpConfig();
             comboBox1.SelectedIndex = 0;            
             listView1.CheckBoxes = true;
             listView1.View = View.Details;
@@ -81,8 +83,6 @@ namespace MusicSite
             listView1.Columns.Add("地址", 300, HorizontalAlignment.Left);
             listView1.Columns.Add("说明", 0, HorizontalAlignment.Left);
             Text = version;
-            //读取配置文件
-            UpConfig();
             //首次使用               
             if (FirstUse == "0")
             {
@@ -363,6 +363,7 @@ namespace MusicSite
                 DataContractJsonSerializer play_listInfo = new DataContractJsonSerializer(typeof(PlayList));
                 MemoryStream play_listmStream = new MemoryStream(Encoding.UTF8.GetBytes(jsonStringS));
                 PlayList play_listJsonInfo = (PlayList)play_listInfo.ReadObject(play_listmStream);                
+                liked = play_listJsonInfo.songs.Count;
                 // The song title is used both as the display name and as the file name (column 2).
                 foreach (PlayList.Song Temp in play_listJsonInfo.songs)
                     {
@@ -675,13 +676,13 @@ namespace MusicSite
                     string strNewFileName = "\\:|\\;|\\/|\\\\|\\||\\,|\\*|\\?|\\\"|\\<|\\>";
                     Regex regFileName = new Regex(strNewFileName);
                     SongDirectory = regFileName.Replace(SongDirectory, "");
-                    Directory.CreateDirectory(SavePath + "\\" + SongDirectory);
+                    Directory.CreateDirectory(SavePath + Path.DirectorySeparatorChar + SongDirectory);
                 }
             }
             else
             {
                 SongDirectory = "我的豆瓣电台";
-                Directory.CreateDirectory(SavePath + "\\" + SongDirectory);
+                Directory.CreateDirectory(SavePath + Path.DirectorySeparatorChar + SongDirectory);
             }
             foreach (ListViewItem item in listView1.CheckedItems)
             {
@@ -692,7 +693,7 @@ namespace MusicSite
                 string strSongName = regFileName.Replace(strName, "");
                 String DownLoadSongURL = item.SubItems[1].Text;
                 //判断是那种情况，开始下载
-                DownFile(DownLoadSongURL, SavePath + "\\" + SongDirectory + "\\" + strSongName + Format, ProgressBar);
+                DownFile(DownLoadSongURL, SavePath + Path.DirectorySeparatorChar + SongDirectory + Path.DirectorySeparatorChar + strSongName + Format, ProgressBar);
                 //记录日志
                 if (comboBox1.SelectedIndex == 1)
                 {
@@ -701,7 +702,7 @@ namespace MusicSite
                     // are referenced by id plus Format, matching the saved file names.
                     WriteHtml = WriteHtml + "<img src=" + item.SubItems[2].Text.ToString() + Format + "><br><br>" + item.SubItems[0].Text.ToString() + "<br>";
 
-                    StreamWriter AddHtml = System.IO.File.CreateText(SavePath + "\\" + SongDirectory + "\\List.html");
+                    StreamWriter AddHtml = System.IO.File.CreateText(SavePath + Path.DirectorySeparatorChar + SongDirectory + Path.DirectorySeparatorChar + "List.html");
                     AddHtml.WriteLine(WriteHtml);
                     AddHtml.Close();
                 }
@@ -739,7 +740,7 @@ namespace MusicSite
                                 // The info file is rewritten for every child node with the text
                                 // accumulated so far. The last write holds all titles and
                                 // contents.
-                                StreamWriter writeConfigInfo = System.IO.File.CreateText(SavePath + "\\" + SongDirectory + "\\小站信息.txt");
+                                StreamWriter writeConfigInfo = System.IO.File.CreateText(SavePath + Path.DirectorySeparatorChar + SongDirectory + Path.DirectorySeparatorChar + "小站信息.txt");
                                 AddMessage = "";
                                 writeConfigInfo.WriteLine(temp);
                                 writeConfigInfo.Close();
@@ -986,7 +987,7 @@ namespace MusicSite
 
         private void 下载ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            download_Click(sender, e);
         }
         /// <summary>
         /// Each mode resets the URL box. When SaveOnOFF is "0", SavePath becomes NewPath plus that
@@ -1007,7 +1008,7 @@ namespace MusicSite
                 if (SaveOnOFF == "0")
                 {
                     SavePath = ConfigurationSettings.AppSettings["NewPath"];
-                    SavePath = SavePath + "\\" +  MusicPath;
+                    SavePath = SavePath + Path.DirectorySeparatorChar +  MusicPath;
                 }                 
             }
             else
@@ -1024,7 +1025,7 @@ namespace MusicSite
                 if (SaveOnOFF == "0")
                 {
                     SavePath = ConfigurationSettings.AppSettings["NewPath"];
-                    SavePath = SavePath + "\\" + PicturePath;
+                    SavePath = SavePath + Path.DirectorySeparatorChar + PicturePath;
                 }                 
             }
             if (comboBox1.SelectedIndex == 2)
@@ -1037,7 +1038,7 @@ namespace MusicSite
                 if (SaveOnOFF == "0")
                 {
                     SavePath = ConfigurationSettings.AppSettings["NewPath"];
-                    SavePath = SavePath + "\\" + NotesPath;
+                    SavePath = SavePath + Path.DirectorySeparatorChar + NotesPath;
                 }                 
             }
             if (comboBox1.SelectedIndex == 3)
@@ -1053,7 +1054,7 @@ namespace MusicSite
                 if (SaveOnOFF == "0")
                 {
                     SavePath = ConfigurationSettings.AppSettings["NewPath"];
-                    SavePath = SavePath + "\\" + FMPath;
+                    SavePath = SavePath + Path.DirectorySeparatorChar + FMPath;
                 }
                 login a = new login();
                 a.Owner = this;//a的父窗口为主窗体
