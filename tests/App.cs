@@ -13,8 +13,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Test helper: runs the program's main window as Program.Main makes it, on a UI thread of its
-/// own, with the config reset and NewPath in a fresh folder. A watcher thread reads and answers
+/// Test helper: runs the program's main window as Program.Main makes it, on the tests' one UI
+/// thread, with the config reset and NewPath in a fresh folder. A watcher thread reads and answers
 /// every dialog that the program opens: message boxes with Answer, the program's own dialogs
 /// through OnDialog.
 /// </summary>
@@ -34,8 +34,6 @@ public class App : IDisposable
 
     static App()
     {
-        AppDomain.CurrentDomain.UnhandledException += (s, e) => Console.WriteLine("DEBUG unhandled " + e.ExceptionObject);
-        Application.ThreadException += (s, e) => Console.WriteLine("DEBUG thread " + e.Exception);
         Thread ui = new Thread(() => { foreach (Action test in work.GetConsumingEnumerable()) test(); }) { IsBackground = true };
         ui.SetApartmentState(ApartmentState.STA);
         ui.Start();
@@ -102,11 +100,19 @@ public class App : IDisposable
         Get<ComboBox>(Main, "comboBox1").SelectedIndex = index;
     }
 
+    /// <summary>
+    /// Lists a page by 确定. The album and diary modes read on the background worker: the UI
+    /// thread waits for it without pumping, since under Mono a control written from another
+    /// thread races the window's painting.
+    /// </summary>
     public void Go(int mode, string url)
     {
         Mode(mode);
         Main.siteurl.Text = url;
+        ManualResetEventSlim read = new ManualResetEventSlim(mode == 0 || mode == 3);
+        Get<System.ComponentModel.BackgroundWorker>(Main, "backgroundWorker1").DoWork += (s, e) => read.Set();
         Click(Main, "button1");
+        read.Wait(TimeSpan.FromSeconds(60));
         Until(() => Get<Button>(Main, "button1").Enabled);
     }
 
@@ -125,15 +131,29 @@ public class App : IDisposable
         DateTime end = DateTime.Now.AddSeconds(60);
         while (!condition())
         {
-            if (DateTime.Now > end) { Console.WriteLine("DEBUG " + Main.tishi.Text + " / " + Get<Button>(Main, "download").Text + " / " + List.Items.Count + " forms:"); foreach (Form f in Application.OpenForms) Console.WriteLine("DEBUG form " + f.GetType() + " " + f.Text + " modal " + f.Modal + " vis " + f.Visible + " h " + f.IsHandleCreated); if (Directory.Exists(NewPath)) foreach (var x in Directory.GetFiles(NewPath, "*", SearchOption.AllDirectories)) Console.WriteLine("DEBUG " + x); lock (Messages) throw new TimeoutException(string.Join(" | ", Messages)); }
+            if (DateTime.Now > end) lock (Messages) throw new TimeoutException(string.Join(" | ", Messages));
             Application.DoEvents();
             Thread.Sleep(20);
         }
     }
 
+    /// <summary>
+    /// Waits, without pumping the UI thread, until the download thread has shown this message
+    /// and its message box has closed.
+    /// </summary>
     public void UntilMessage(string text)
     {
-        Until(() => { lock (Messages) return Messages.Contains(text); });
+        DateTime end = DateTime.Now.AddSeconds(60);
+        while (true)
+        {
+            lock (Messages)
+            {
+                if (Messages.Contains(text) && Application.OpenForms.Count == 1) break;
+                if (DateTime.Now > end) throw new TimeoutException(Application.OpenForms.Count + " " + string.Join(" | ", Messages));
+            }
+            Thread.Sleep(20);
+        }
+        Thread.Sleep(100);
     }
 
     void Watch()
@@ -170,7 +190,11 @@ public class App : IDisposable
     public void Dispose()
     {
         stop = true;
+        watcher.Join();
         if (Main != null) Main.Dispose();
+        // libgdiplus is not thread-safe: fonts are finalized here, while nothing draws.
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
         if (Directory.Exists(NewPath)) Directory.Delete(NewPath, true);
     }
 }

@@ -31,7 +31,8 @@ public class DownloadTests
             App.Click(main, "checkAll");
             App.Get<CheckBox>(main, "MusicInfo").Checked = true;
             App.Click(main, "download");
-            try { app.Until(() => app.Messages.Count == 2); } catch { foreach (var f in Directory.GetFiles(app.NewPath, "*", SearchOption.AllDirectories)) Console.WriteLine(f); Console.WriteLine(main.tishi.Text + " " + App.Get<Button>(main, "download").Text + " " + app.List.Items.Count+ " " + app.List.CheckedItems.Count); throw; }
+            app.Messages.Clear();
+            app.UntilMessage("下载完毕！");
             Assert.Equal(2, Directory.GetFiles(Path.Combine(app.NewPath, "小站音乐", "无名")).Length);
         });
     }

@@ -53,9 +53,8 @@ public class RadioTests
             LogIn(app, "secret");
             app.List.Items[0].Checked = true;
             App.Click(main, "download");
-            app.Until(() => app.Messages.Count == 1);
             string saved = Path.Combine(app.NewPath, "豆瓣电台");
-            Assert.Equal("下载完成！\r\n当前文件已下载到：" + saved + "\r\n", app.Messages[0]);
+            app.UntilMessage("下载完成！\r\n当前文件已下载到：" + saved + "\r\n");
             Assert.Equal(3, Directory.GetFiles(Path.Combine(saved, "我的豆瓣电台")).Length);
         });
     }
