@@ -149,7 +149,7 @@ public class App : IDisposable
             lock (Messages)
             {
                 if (Messages.Contains(text) && Application.OpenForms.Count == 1) break;
-                if (DateTime.Now > end) throw new TimeoutException(Application.OpenForms.Count + " " + string.Join(" | ", Messages));
+                if (DateTime.Now > end) throw new TimeoutException(string.Join(" | ", Messages));
             }
             Thread.Sleep(20);
         }
@@ -172,7 +172,7 @@ public class App : IDisposable
                 FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 // A message box is answered until it closes; the program's own dialogs are handed
                 // to OnDialog once.
-                if (text == null && !seen.Add(dialog)) continue;
+                if (text == null) lock (Messages) if (!seen.Add(dialog)) continue;
                 dialog.BeginInvoke((MethodInvoker)delegate
                 {
                     if (text == null)
