@@ -211,6 +211,7 @@ namespace MusicSite
         {            
             listView1.Items.Clear();
             num = 0;
+            WriteHtml = "";
             //根据下载类型添加分析条件
             if (comboBox1.SelectedIndex == 0)
             {
@@ -353,7 +354,7 @@ namespace MusicSite
                 DataContractJsonSerializer LoginJsonInfo = new DataContractJsonSerializer(typeof(GetUserInfo)); MemoryStream LoginmStream = new MemoryStream(Encoding.UTF8.GetBytes(jsonString)); GetUserInfo LoginJsonUrl = (GetUserInfo)LoginJsonInfo.ReadObject(LoginmStream);
                 // token, user_id and expire from the login reply authorise the liked-songs
                 // request. The request asks for up to 1000 songs.
-                string play_list = "http://www.douban.com/j/app/radio/liked_songs?count=1000&token=" + LoginJsonUrl.token + "&exclude=&version=606&client=s:mobile|y:android 2.3.5|f:606|m:Douban|d:-1629744272|e:hkcsl_cht_htc_desire_s&app_name=radio_android&from=android_606_Douban&user_id=" + LoginJsonUrl.user_id + "&expire=" + LoginJsonUrl.expire + "&formats=aac";
+                string play_list = "https://www.douban.com/j/app/radio/liked_songs?count=1000&token=" + LoginJsonUrl.token + "&exclude=&version=606&client=s:mobile|y:android 2.3.5|f:606|m:Douban|d:-1629744272|e:hkcsl_cht_htc_desire_s&app_name=radio_android&from=android_606_Douban&user_id=" + LoginJsonUrl.user_id + "&expire=" + LoginJsonUrl.expire + "&formats=aac";
                 Stream play_listStream = null;
                  WebClient play_listclient = new WebClient();
                 play_listStream = play_listclient.OpenRead(play_list);
@@ -518,19 +519,15 @@ namespace MusicSite
             if (e.Error != null)
             {
                 MessageBox.Show(e.Error.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
             }
             if (e.Cancelled)
             {
                 MessageBox.Show("取消操作！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
-            else
-            {
-                button1.Enabled = true;
-                button1.Text = "确定";
-                download.Enabled = true;
-                ProgressBar.Value = 0;
-            }
+            button1.Enabled = true;
+            button1.Text = "确定";
+            download.Enabled = true;
+            ProgressBar.Value = 0;
         }
         //全选
         private void checkAll_Click(object sender, EventArgs e)
@@ -605,31 +602,46 @@ namespace MusicSite
             HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(URL);
             HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
             long totalBytes = myrp.ContentLength;
-            Prog.Maximum = (int)totalBytes;
+            // An unknown length (-1) leaves the bar's maximum as it was.
+            if (totalBytes > 0)
+                Prog.Maximum = (int)totalBytes;
             Stream st = myrp.GetResponseStream();
             Stream so = new FileStream(Filename, FileMode.Create);
             long totalDownloadedByte = 0;
             byte[] by = new byte[1024];
-            // The file is copied in 1024-byte chunks, and the progress bar counts bytes.
-            int osize = st.Read(by, 0, (int)by.Length);
-            while (osize > 0)
+            int osize = 1;
+            try
             {
-                totalDownloadedByte = osize + totalDownloadedByte;
-                        ConfigurationManager.RefreshSection("appSettings");
-                        tishi.Text = AllText + " | 剩余" + listView1.CheckedItems.Count + Unit + " | 已下载" + num + Unit + " | 当前已下载：" + (totalDownloadedByte / 1024).ToString() + " KB";                        
-                so.Write(by, 0, osize); 
-                Prog.Value = (int)totalDownloadedByte;
+                // The file is copied in 1024-byte chunks, and the progress bar counts bytes.
                 osize = st.Read(by, 0, (int)by.Length);
-                // A stop request (StartEnd "end") is checked after every chunk and ends the copy
-                // early.
-                if (StartEnd == "end")
+                while (osize > 0)
                 {
-                    tishi.Text = "状态";
-                    break;
+                    totalDownloadedByte = osize + totalDownloadedByte;
+                            ConfigurationManager.RefreshSection("appSettings");
+                            tishi.Text = AllText + " | 剩余" + listView1.CheckedItems.Count + Unit + " | 已下载" + num + Unit + " | 当前已下载：" + (totalDownloadedByte / 1024).ToString() + " KB";                        
+                    so.Write(by, 0, osize); 
+                    Prog.Value = (int)Math.Min(totalDownloadedByte, Prog.Maximum);
+                    osize = st.Read(by, 0, (int)by.Length);
+                    // A stop request (StartEnd "end") is checked after every chunk and ends the copy
+                    // early.
+                    if (StartEnd == "end")
+                    {
+                        tishi.Text = "状态";
+                        break;
+                    }
                 }
             }
-            so.Close();
-            st.Close();
+            finally
+            {
+                so.Close();
+                st.Close();
+                // A copy that was stopped or failed before its end leaves no part of the file, so
+                // the next run does not skip it.
+                if (osize > 0)
+                {
+                    File.Delete(Filename);
+                }
+            }
             num = num + 1;
         }
         /// <summary>
@@ -768,8 +780,8 @@ namespace MusicSite
                     listView1.Items.RemoveAt(item.Index);
                 }
             }
-            // Reached after the loop, whether it finished or was stopped.
-            if (listView1.SelectedItems.Count == 0)
+            // The run ends here once no ticked item is left. A stopped run keeps its ticked items.
+            if (listView1.CheckedItems.Count == 0)
             {
                 MyMessageBox = "请选择要下载的文件！" + listView1.CheckedItems.Count;
                 //电台自动连续下载
@@ -787,11 +799,12 @@ namespace MusicSite
                     comboBox1.Enabled = true;
                     backgroundWorker1.CancelAsync();
                     fileNum = 0;
-                    // Every file under SavePath is counted against the liked total. If they match,
-                    // auto download is complete. Otherwise the list is reloaded, everything is
-                    // ticked, and DownBtn starts another pass.
-                    GetFileNum(SavePath);
-                    if (fileNum == liked)
+                    // The files of the radio's folder are counted against the liked total. If they
+                    // match, or a pass over the whole list saved nothing new, auto download is
+                    // complete. Otherwise the list is reloaded, everything is ticked, and DownBtn
+                    // starts another pass.
+                    GetFileNum(SavePath + Path.DirectorySeparatorChar + SongDirectory);
+                    if (fileNum == liked || (num == 0 && listView1.Items.Count == 0))
                     {
                         MyMessageBox = "下载完成！\r\n当前文件已下载到：" + SavePath + "\r\n" + AddMessage;
                         MessageBox.Show(MyMessageBox);
@@ -802,7 +815,7 @@ namespace MusicSite
                     {
                         GetRadioList();
                         fileNum = 0;
-                        GetFileNum(SavePath);
+                        GetFileNum(SavePath + Path.DirectorySeparatorChar + SongDirectory);
                         tishi.Text = "您的电台目前有" + listView1.Items.Count + "首歌曲,目录中已下载" + fileNum + "首";
                         foreach (ListViewItem i in listView1.Items)
                         {
@@ -842,8 +855,21 @@ namespace MusicSite
             if (download.Text == "下载")
             {
                 StartEnd = "start";
-                // Downloads run on their own thread, separate from backgroundWorker1.
-                Thread el = new Thread(new ThreadStart(NewDowloadThread));
+                // Downloads run on their own thread, separate from backgroundWorker1. A failure
+                // there is shown and ends the run as 停止 does.
+                Thread el = new Thread(new ThreadStart(delegate
+                {
+                    try
+                    {
+                        NewDowloadThread();
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("无法连接！请检查网络！\r\n详细信息：\r\n" + ex);
+                        DownBtn();
+                        download.Text = "下载";
+                    }
+                }));
                 el.Start();
                 button1.Enabled = false;
                 siteurl.Enabled = false;

@@ -6,7 +6,7 @@ on each request. Anything not in the data is a 404.
 
 Usage: site.py DATA CERT KEY  (prints the port it listens on)
 """
-import html, json, secrets, socketserver, ssl, sys
+import html, json, secrets, socketserver, ssl, sys, time
 from http.server import BaseHTTPRequestHandler, HTTPServer
 from urllib.parse import urlsplit, parse_qs
 
@@ -131,8 +131,12 @@ def answer(host, path, q):
         if parts == ['j', 'app', 'radio', 'liked_songs']:
             return liked(d, q)
     if exists(d, host, parts):
-        # A file's bytes are made from its address: a few KB each.
-        return (host + path + '\n').encode() * (3000 // len(host + path)), 'application/octet-stream'
+        # A file's bytes are made from its address: a few KB each. An artist marked "slow" has
+        # its songs sent in two chunks, a second apart, with no length.
+        body = (host + path + '\n').encode() * (3000 // len(host + path))
+        if host == 'mr3.douban.com' and d['artists'][parts[1]].get('slow'):
+            return [body[:1000], body[1000:]], 'application/octet-stream'
+        return body, 'application/octet-stream'
     raise KeyError(path)
 
 
@@ -154,8 +158,11 @@ class Handler(BaseHTTPRequestHandler):
     def do_GET(self):
         url = urlsplit(self.path)
         host = self.tunnel or url.hostname
+        q = parse_qs(url.query)
+        if not self.tunnel:
+            q.pop('token', None)  # a token sent in the clear is not honoured
         try:
-            body, kind = answer(host, url.path, parse_qs(url.query))
+            body, kind = answer(host, url.path, q)
             code = 200
         except (KeyError, IndexError, ValueError):
             body, kind, code = 'not found', 'text/plain', 404
@@ -164,6 +171,14 @@ class Handler(BaseHTTPRequestHandler):
             kind += '; charset=utf-8'
         self.send_response(code)
         self.send_header('Content-Type', kind)
+        if isinstance(body, list):
+            self.send_header('Transfer-Encoding', 'chunked')
+            self.end_headers()
+            first, rest = body
+            self.wfile.write(b'%x\r\n%s\r\n' % (len(first), first))
+            time.sleep(1)
+            self.wfile.write(b'%x\r\n%s\r\n0\r\n\r\n' % (len(rest), rest))
+            return
         self.send_header('Content-Length', str(len(body)))
         self.end_headers()
         self.wfile.write(body)
@@ -174,6 +189,11 @@ class Handler(BaseHTTPRequestHandler):
 
 class Server(socketserver.ThreadingMixIn, HTTPServer):
     daemon_threads = True
+
+    def handle_error(self, request, client_address):
+        # A download stopped midway drops its connection: that is no error.
+        if not isinstance(sys.exc_info()[1], ConnectionResetError):
+            super().handle_error(request, client_address)
 
 
 if __name__ == '__main__':

@@ -125,14 +125,17 @@ public class App : IDisposable
         return texts;
     }
 
-    /// <summary>Pumps the UI thread until the condition holds.</summary>
-    public void Until(Func<bool> condition)
+    /// <summary>
+    /// Pumps the UI thread until the condition holds; with pump false it only waits, as for the
+    /// download thread.
+    /// </summary>
+    public void Until(Func<bool> condition, bool pump = true)
     {
         DateTime end = DateTime.Now.AddSeconds(60);
         while (!condition())
         {
             if (DateTime.Now > end) lock (Messages) throw new TimeoutException(string.Join(" | ", Messages));
-            Application.DoEvents();
+            if (pump) Application.DoEvents();
             Thread.Sleep(20);
         }
     }

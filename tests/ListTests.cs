@@ -36,6 +36,12 @@ public class ListTests
             Assert.Equal("p6000101", app.Column(0)[1]);
             Assert.Equal("http://img3.douban.com/view/photo/photo/public/p6000119.jpg", app.Column(1)[19]);
             Assert.Equal("该相册共有20幅图片", main.tishi.Text);
+            // A page that cannot be read gives its error and frees the buttons.
+            main.siteurl.Text = "http://www.douban.com/photos/album/60009/";
+            App.Click(main, "button1");
+            app.Until(() => App.Get<Button>(main, "button1").Enabled);
+            Assert.Contains("404", Assert.Single(app.Messages));
+            Assert.Equal("确定", App.Get<Button>(main, "button1").Text);
         });
     }
 

@@ -50,12 +50,16 @@ public class RadioTests
         App.Run(app =>
         {
             FormMain main = app.Start();
+            // Other files, beside the radio's folder and in it, are not taken for liked songs.
+            string saved = Path.Combine(app.NewPath, "豆瓣电台");
+            Directory.CreateDirectory(Path.Combine(saved, "我的豆瓣电台"));
+            File.WriteAllText(Path.Combine(saved, "其他.txt"), "");
+            File.WriteAllText(Path.Combine(saved, "我的豆瓣电台", "旧歌.mp3"), "");
             LogIn(app, "secret");
             app.List.Items[0].Checked = true;
             App.Click(main, "download");
-            string saved = Path.Combine(app.NewPath, "豆瓣电台");
             app.UntilMessage("下载完成！\r\n当前文件已下载到：" + saved + "\r\n");
-            Assert.Equal(3, Directory.GetFiles(Path.Combine(saved, "我的豆瓣电台")).Length);
+            Assert.Equal(4, Directory.GetFiles(Path.Combine(saved, "我的豆瓣电台")).Length);
         });
     }
 }
