@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using MusicSite;
 using Xunit;
 
-/// <summary>Job 5: downloading the ticked items.</summary>
+/// <summary>Downloading the ticked items.</summary>
 public class DownloadTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using MusicSite;
 using Xunit;
 
-/// <summary>Job 13: 脱水机.</summary>
+/// <summary>脱水机.</summary>
 public class FilterTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using MusicSite;
 using Xunit;
 
-/// <summary>Jobs 2, 3, 4, 8 and 11: the lists, the selection buttons, check for updates.</summary>
+/// <summary>The lists, the selection buttons, check for updates.</summary>
 public class ListTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using MusicSite;
 using Xunit;
 
-/// <summary>Jobs 6 and 7: the radio's login, its liked songs and the auto download.</summary>
+/// <summary>The radio's login, its liked songs and the auto download.</summary>
 public class RadioTests
 {
     static void LogIn(App app, string password)

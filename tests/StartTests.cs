@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using MusicSite;
 using Xunit;
 
-/// <summary>Jobs 1, 9, 10 and 12: start, settings, about, tray.</summary>
+/// <summary>Start, settings, about, tray.</summary>
 public class StartTests
 {
     [Fact]
