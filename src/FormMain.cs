@@ -235,9 +235,8 @@ namespace MusicSite
                 try
                 {
                     String ListUrl = siteurl.Text;
-                    Stream Listfoo = null;
                     WebClient Listclient = new WebClient();
-                    Listfoo = Listclient.OpenRead(ListUrl);
+                    Stream Listfoo = Listclient.OpenRead(ListUrl);
                     StreamReader Listreader = new StreamReader(Listfoo, Encoding.GetEncoding("utf-8"));
                     aa = Listreader.ReadToEnd();
                     // JSON in the page escapes slashes as "\/", so they are restored first for the
@@ -345,9 +344,8 @@ namespace MusicSite
                 // Credentials are URL-escaped, and a null user name or password is sent as an
                 // empty value.
                 string UrlLogin = "https://www.douban.com/j/app/login?email=" + Uri.EscapeDataString(user_name ?? "") + "&password=" + Uri.EscapeDataString(password ?? "") + "&app_name=radio_android&version=606&client=s:mobile|y:android 2.3.5|f:606|m:Douban|d:-1629744272|e:hkcsl_cht_htc_desire_s";
-                Stream LoginStream = null;
                 WebClient LoginClient = new WebClient();
-                LoginStream = LoginClient.OpenRead(UrlLogin);
+                Stream LoginStream = LoginClient.OpenRead(UrlLogin);
                 StreamReader LoginReader = new StreamReader(LoginStream, Encoding.GetEncoding("utf-8"));
                 jsonString = LoginReader.ReadToEnd();
                 LoginStream.Close();
@@ -355,9 +353,8 @@ namespace MusicSite
                 // token, user_id and expire from the login reply authorise the liked-songs
                 // request. The request asks for up to 1000 songs.
                 string play_list = "https://www.douban.com/j/app/radio/liked_songs?count=1000&token=" + LoginJsonUrl.token + "&exclude=&version=606&client=s:mobile|y:android 2.3.5|f:606|m:Douban|d:-1629744272|e:hkcsl_cht_htc_desire_s&app_name=radio_android&from=android_606_Douban&user_id=" + LoginJsonUrl.user_id + "&expire=" + LoginJsonUrl.expire + "&formats=aac";
-                Stream play_listStream = null;
                  WebClient play_listclient = new WebClient();
-                play_listStream = play_listclient.OpenRead(play_list);
+                Stream play_listStream = play_listclient.OpenRead(play_list);
                 StreamReader play_listreader = new StreamReader(play_listStream, Encoding.GetEncoding("utf-8"));
                 jsonStringS = play_listreader.ReadToEnd();
                 play_listStream.Close();
@@ -400,9 +397,8 @@ namespace MusicSite
             String sHTML;
             //获得起始页
             string findurl = siteurl.Text;
-            Stream fs = null;
             WebClient myclient = new WebClient();
-            fs = myclient.OpenRead(findurl);
+            Stream fs = myclient.OpenRead(findurl);
             StreamReader reader = new StreamReader(fs, Encoding.GetEncoding("utf-8"));
             sHTML = reader.ReadToEnd();
             sHTML = sHTML.Replace("\\/", "/");
@@ -432,7 +428,7 @@ namespace MusicSite
                 if (count > 0)
                 {
                     int x = i * 100 / count;
-                    ProgressBar.Value = i * 100 / count;
+                    ProgressBar.Value = x;
                     Jindu.Text = x + "%";
                 }
                 else
@@ -447,9 +443,8 @@ namespace MusicSite
                 }
                 string url = siteurl.Text;
                 url = url + "?start=" + i;
-                Stream foo = null;
                 WebClient client = new WebClient();
-                foo = client.OpenRead(url);
+                Stream foo = client.OpenRead(url);
                 StreamReader reader1 = new StreamReader(foo, Encoding.GetEncoding("utf-8"));
                 aa = reader1.ReadToEnd();
                 aa = aa.Replace("\\/", "/");
@@ -613,15 +608,15 @@ namespace MusicSite
             try
             {
                 // The file is copied in 1024-byte chunks, and the progress bar counts bytes.
-                osize = st.Read(by, 0, (int)by.Length);
+                osize = st.Read(by, 0, by.Length);
                 while (osize > 0)
                 {
                     totalDownloadedByte = osize + totalDownloadedByte;
                             ConfigurationManager.RefreshSection("appSettings");
-                            tishi.Text = AllText + " | 剩余" + listView1.CheckedItems.Count + Unit + " | 已下载" + num + Unit + " | 当前已下载：" + (totalDownloadedByte / 1024).ToString() + " KB";                        
+                            tishi.Text = AllText + " | 剩余" + listView1.CheckedItems.Count + Unit + " | 已下载" + num + Unit + " | 当前已下载：" + totalDownloadedByte / 1024 + " KB";                        
                     so.Write(by, 0, osize); 
                     Prog.Value = (int)Math.Min(totalDownloadedByte, Prog.Maximum);
-                    osize = st.Read(by, 0, (int)by.Length);
+                    osize = st.Read(by, 0, by.Length);
                     // A stop request (StartEnd "end") is checked after every chunk and ends the copy
                     // early.
                     if (StartEnd == "end")
@@ -699,7 +694,7 @@ namespace MusicSite
             foreach (ListViewItem item in listView1.CheckedItems)
             {
                 //方法一：文件名中非法字符替换
-                string strName = item.SubItems[2].Text.ToString();
+                string strName = item.SubItems[2].Text;
                 string strNewFileName = "\\:|\\;|\\/|\\\\|\\||\\,|\\*|\\?|\\\"|\\<|\\>";
                 Regex regFileName = new Regex(strNewFileName);
                 string strSongName = regFileName.Replace(strName, "");
@@ -712,7 +707,7 @@ namespace MusicSite
                     // WriteHtml accumulates across items, and List.html is rewritten in full after
                     // each photo, so the index always lists every photo downloaded so far. Images
                     // are referenced by id plus Format, matching the saved file names.
-                    WriteHtml = WriteHtml + "<img src=" + item.SubItems[2].Text.ToString() + Format + "><br><br>" + item.SubItems[0].Text.ToString() + "<br>";
+                    WriteHtml = WriteHtml + "<img src=" + item.SubItems[2].Text + Format + "><br><br>" + item.SubItems[0].Text + "<br>";
 
                     StreamWriter AddHtml = System.IO.File.CreateText(SavePath + Path.DirectorySeparatorChar + SongDirectory + Path.DirectorySeparatorChar + "List.html");
                     AddHtml.WriteLine(WriteHtml);
