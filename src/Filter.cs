@@ -55,8 +55,8 @@ namespace MusicSite
                 result.Text = FormMain.htmltotext(text);
                 for (int i = 0; i <= count; i = i + 100)
                 {
-                    String aa = i == 0 ? sHTML : GetPage(siteurl.Text + "?start=" + i);
-                    foreach (Match reply in Regex.Matches(aa, "<h4><a href=\"(?<txt1>.*?)\"[\\s\\S]*?<p>(?<txt2>[\\s\\S]*?)</p>"))
+                    String page = i == 0 ? sHTML : GetPage(siteurl.Text + "?start=" + i);
+                    foreach (Match reply in Regex.Matches(page, "<h4><a href=\"(?<txt1>.*?)\"[\\s\\S]*?<p>(?<txt2>[\\s\\S]*?)</p>"))
                     {
                         // Only the topic author's own replies are kept.
                         if (reply.Groups["txt1"].ToString() == author)

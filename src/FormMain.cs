@@ -23,8 +23,8 @@ namespace MusicSite
     /// </summary>
     public class FormMain : Form
     {
-        public String temp = "";
-        public String aa = "";
+        public String PhotoUrl = "";
+        public String PageHtml = "";
         public String bb = "";
         public int count = 2000;
         public String DownNum = "1";
@@ -238,14 +238,14 @@ namespace MusicSite
                     WebClient Listclient = new WebClient();
                     Stream Listfoo = Listclient.OpenRead(ListUrl);
                     StreamReader Listreader = new StreamReader(Listfoo, Encoding.GetEncoding("utf-8"));
-                    aa = Listreader.ReadToEnd();
+                    PageHtml = Listreader.ReadToEnd();
                     // JSON in the page escapes slashes as "\/", so they are restored first for the
                     // URLs to match.
-                    aa = aa.Replace("\\/", "/");
+                    PageHtml = PageHtml.Replace("\\/", "/");
                     Listfoo.Close();
                     // Each match pairs a song name with its rawUrl. The name goes in column 0 and
                     // column 2, the URL in column 1.
-                    MatchCollection matchsong = Regex.Matches(aa, "name\":\"(?<txt3>.*?)\",\"url.*?rawUrl\":\"(?<txt4>.*?)\",\"id", RegexOptions.IgnoreCase);
+                    MatchCollection matchsong = Regex.Matches(PageHtml, "name\":\"(?<txt3>.*?)\",\"url.*?rawUrl\":\"(?<txt4>.*?)\",\"id", RegexOptions.IgnoreCase);
                     foreach (Match matchname in matchsong)
                     {
                         listView1.Items.Add(new ListViewItem(new String[] { matchname.Groups[1].ToString(), matchname.Groups[2].ToString(), matchname.Groups[1].ToString() }));
@@ -349,10 +349,10 @@ namespace MusicSite
                 StreamReader LoginReader = new StreamReader(LoginStream, Encoding.GetEncoding("utf-8"));
                 jsonString = LoginReader.ReadToEnd();
                 LoginStream.Close();
-                DataContractJsonSerializer LoginJsonInfo = new DataContractJsonSerializer(typeof(GetUserInfo)); MemoryStream LoginmStream = new MemoryStream(Encoding.UTF8.GetBytes(jsonString)); GetUserInfo LoginJsonUrl = (GetUserInfo)LoginJsonInfo.ReadObject(LoginmStream);
+                DataContractJsonSerializer LoginJsonInfo = new DataContractJsonSerializer(typeof(GetUserInfo)); MemoryStream LoginmStream = new MemoryStream(Encoding.UTF8.GetBytes(jsonString)); GetUserInfo LoginReply = (GetUserInfo)LoginJsonInfo.ReadObject(LoginmStream);
                 // token, user_id and expire from the login reply authorise the liked-songs
                 // request. The request asks for up to 1000 songs.
-                string play_list = "https://www.douban.com/j/app/radio/liked_songs?count=1000&token=" + LoginJsonUrl.token + "&exclude=&version=606&client=s:mobile|y:android 2.3.5|f:606|m:Douban|d:-1629744272|e:hkcsl_cht_htc_desire_s&app_name=radio_android&from=android_606_Douban&user_id=" + LoginJsonUrl.user_id + "&expire=" + LoginJsonUrl.expire + "&formats=aac";
+                string play_list = "https://www.douban.com/j/app/radio/liked_songs?count=1000&token=" + LoginReply.token + "&exclude=&version=606&client=s:mobile|y:android 2.3.5|f:606|m:Douban|d:-1629744272|e:hkcsl_cht_htc_desire_s&app_name=radio_android&from=android_606_Douban&user_id=" + LoginReply.user_id + "&expire=" + LoginReply.expire + "&formats=aac";
                  WebClient play_listclient = new WebClient();
                 Stream play_listStream = play_listclient.OpenRead(play_list);
                 StreamReader play_listreader = new StreamReader(play_listStream, Encoding.GetEncoding("utf-8"));
@@ -363,9 +363,9 @@ namespace MusicSite
                 PlayList play_listJsonInfo = (PlayList)play_listInfo.ReadObject(play_listmStream);                
                 liked = play_listJsonInfo.songs.Count;
                 // The song title is used both as the display name and as the file name (column 2).
-                foreach (PlayList.Song Temp in play_listJsonInfo.songs)
+                foreach (PlayList.Song song in play_listJsonInfo.songs)
                     {
-                    listView1.Items.Add(new ListViewItem(new String[] { Temp.title.ToString(), Temp.url.ToString(),Temp.title.ToString()}));
+                    listView1.Items.Add(new ListViewItem(new String[] { song.title.ToString(), song.url.ToString(),song.title.ToString()}));
                 }
             }
             catch (Exception ex)
@@ -380,16 +380,16 @@ namespace MusicSite
         //线程工作：抓取相册或日记列表
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            // testnum is the page stride for the "start=" query, with 18 photos or 10 diary
+            // pageSize is the page stride for the "start=" query, with 18 photos or 10 diary
             // entries per page. Other modes leave it 0, and only modes 1 and 2 start this worker.
-            int testnum=0;
+            int pageSize=0;
             if (comboBox1.SelectedIndex == 1)
             {
-                testnum=18;
+                pageSize=18;
             }
             if (comboBox1.SelectedIndex == 2)
             {
-                testnum=10;
+                pageSize=10;
             }
             count = 0;
             i = 0;
@@ -412,7 +412,7 @@ namespace MusicSite
                 // count is the start offset of the last page. For example, a last page of 5 with
                 // stride 18 gives 90. The loop below then fetches start=0,18,36,54,72,90, which is
                 // six pages.
-                count = Convert.ToInt32(Endpage)* testnum;               
+                count = Convert.ToInt32(Endpage)* pageSize;               
             }
             //取得页数后，退到第一页去爬
             i = 0;
@@ -434,7 +434,7 @@ namespace MusicSite
                 else
                 {
                     // With no pager links count is 0. Setting it to 1 avoids dividing by zero. The
-                    // single page is fetched with start=0, and the next step of testnum pushes i
+                    // single page is fetched with start=0, and the next step of pageSize pushes i
                     // past count.
                     count = 1;
                     int x = 100;
@@ -446,33 +446,33 @@ namespace MusicSite
                 WebClient client = new WebClient();
                 Stream foo = client.OpenRead(url);
                 StreamReader reader1 = new StreamReader(foo, Encoding.GetEncoding("utf-8"));
-                aa = reader1.ReadToEnd();
-                aa = aa.Replace("\\/", "/");
+                PageHtml = reader1.ReadToEnd();
+                PageHtml = PageHtml.Replace("\\/", "/");
                 foo.Close();
                 if (comboBox1.SelectedIndex == 1)
                 {
-                MatchCollection matchName = Regex.Matches(aa, "photolst_photo\"\\stitle=(?<txt2>[\\s\\S\\r+]*?)>[\\s\\S]*?src=(?<txt4>.*?)thumb/public/(?<txt5>.*?).jpg", RegexOptions.IgnoreCase);
+                MatchCollection matchName = Regex.Matches(PageHtml, "photolst_photo\"\\stitle=(?<txt2>[\\s\\S\\r+]*?)>[\\s\\S]*?src=(?<txt4>.*?)thumb/public/(?<txt5>.*?).jpg", RegexOptions.IgnoreCase);
                     foreach (Match match in matchName)
                     {
                         // The thumbnail URL is rewritten to the full-size photo path. The id
                         // (txt5) is kept in column 2 as the file name.
-                        temp = match.Groups["txt4"].ToString() + "photo/public/" + match.Groups["txt5"].ToString() + ".jpg";
-                        temp = temp.Replace("\"", "");
+                        PhotoUrl = match.Groups["txt4"].ToString() + "photo/public/" + match.Groups["txt5"].ToString() + ".jpg";
+                        PhotoUrl = PhotoUrl.Replace("\"", "");
                         String newname = match.Groups["txt2"].ToString();
                         newname = newname.Replace("\"", "");
                         newname = newname.Replace("\r\n", "").Trim();
                         // Untitled photos fall back to their id as the display name.
                         if (newname != "")
                         {
-                            listView1.Items.Add(new ListViewItem(new String[] { newname, temp, match.Groups["txt5"].ToString() }));
+                            listView1.Items.Add(new ListViewItem(new String[] { newname, PhotoUrl, match.Groups["txt5"].ToString() }));
                         }
                         else
                         {
-                            listView1.Items.Add(new ListViewItem(new String[] { match.Groups["txt5"].ToString(), temp, match.Groups["txt5"].ToString() }));
+                            listView1.Items.Add(new ListViewItem(new String[] { match.Groups["txt5"].ToString(), PhotoUrl, match.Groups["txt5"].ToString() }));
                         }
                         if (match.Success)
                         {
-                            tishi.Text = "抓取第" + (i / testnum) + "页";
+                            tishi.Text = "抓取第" + (i / pageSize) + "页";
                         }
                         else
                         {
@@ -486,13 +486,13 @@ namespace MusicSite
                 }
                 if (comboBox1.SelectedIndex == 2)
                 {
-                    MatchCollection matchName = Regex.Matches(aa, "class=\"ll\"[\\s\\S\\r+]title=\"(?<txt4>.*?)\"[\\s\\S\\r+]href=\"(?<txt2>.*?)\">", RegexOptions.IgnoreCase);
+                    MatchCollection matchName = Regex.Matches(PageHtml, "class=\"ll\"[\\s\\S\\r+]title=\"(?<txt4>.*?)\"[\\s\\S\\r+]href=\"(?<txt2>.*?)\">", RegexOptions.IgnoreCase);
                     foreach (Match match in matchName)
                     {
                         listView1.Items.Add(new ListViewItem(new String[] { match.Groups["txt4"].ToString(), match.Groups["txt2"].ToString(), match.Groups["txt4"].ToString() }));
                         if (match.Success)
                         {
-                            tishi.Text = "抓取第" + (i / testnum) + "页";
+                            tishi.Text = "抓取第" + (i / pageSize) + "页";
                         }
                         else
                         {
@@ -505,7 +505,7 @@ namespace MusicSite
                     Jindu.Text = "";
                 }
                 // Advances to the next page's start offset.
-                i = i +testnum;                
+                i = i +pageSize;                
             }
         }
         //线程结束
@@ -667,10 +667,10 @@ namespace MusicSite
             ConfigurationManager.RefreshSection("appSettings");
             if (comboBox1.SelectedIndex != 3)
             {
-                // aa holds the last page fetched, and its <title> names the folder. If there are
-                // several matches, the last one wins.
-                MatchCollection GetSongName = Regex.Matches(aa, "<title>(?<Name>[\\s\\S]*?)</title>", RegexOptions.IgnoreCase);
-                foreach (Match match in GetSongName)
+                // PageHtml holds the last page fetched, and its <title> names the folder. If there
+                // are several matches, the last one wins.
+                MatchCollection Titles = Regex.Matches(PageHtml, "<title>(?<Name>[\\s\\S]*?)</title>", RegexOptions.IgnoreCase);
+                foreach (Match match in Titles)
                 {
                     SongDirectory = match.Groups["Name"].ToString();
                     SongDirectory = SongDirectory.Trim();
@@ -680,8 +680,8 @@ namespace MusicSite
                     SongDirectory = SongDirectory.Replace("\n", "");
                     // Removes : ; / \ | , * ? " < > so the text can be used as a folder or file
                     // name.
-                    string strNewFileName = "\\:|\\;|\\/|\\\\|\\||\\,|\\*|\\?|\\\"|\\<|\\>";
-                    Regex regFileName = new Regex(strNewFileName);
+                    string strIllegalChars = "\\:|\\;|\\/|\\\\|\\||\\,|\\*|\\?|\\\"|\\<|\\>";
+                    Regex regFileName = new Regex(strIllegalChars);
                     SongDirectory = regFileName.Replace(SongDirectory, "");
                     Directory.CreateDirectory(SavePath + Path.DirectorySeparatorChar + SongDirectory);
                 }
@@ -695,8 +695,8 @@ namespace MusicSite
             {
                 //方法一：文件名中非法字符替换
                 string strName = item.SubItems[2].Text;
-                string strNewFileName = "\\:|\\;|\\/|\\\\|\\||\\,|\\*|\\?|\\\"|\\<|\\>";
-                Regex regFileName = new Regex(strNewFileName);
+                string strIllegalChars = "\\:|\\;|\\/|\\\\|\\||\\,|\\*|\\?|\\\"|\\<|\\>";
+                Regex regFileName = new Regex(strIllegalChars);
                 string strSongName = regFileName.Replace(strName, "");
                 String DownLoadSongURL = item.SubItems[1].Text;
                 //判断是那种情况，开始下载
@@ -718,16 +718,16 @@ namespace MusicSite
                 {
                     try
                     {
-                        String bb = siteurl.Text;
-                        bb = bb.Replace("site.douban.com", "api.douban.com/people");
-                        bb = bb.Remove(bb.LastIndexOf("/"), 1);
+                        String ApiUrl = siteurl.Text;
+                        ApiUrl = ApiUrl.Replace("site.douban.com", "api.douban.com/people");
+                        ApiUrl = ApiUrl.Remove(ApiUrl.LastIndexOf("/"), 1);
                         XmlDocument doc = new XmlDocument();
-                        doc.Load(bb);
+                        doc.Load(ApiUrl);
                         XmlNamespaceManager xmlspace = new XmlNamespaceManager(doc.NameTable);
                         xmlspace.AddNamespace("db", "http://www.w3.org/2005/Atom");
                         XmlElement root = doc.DocumentElement;
                         XmlNodeList nodelist = root.SelectNodes("/db:entry", xmlspace);
-                        String temp = "";
+                        String InfoText = "";
                         foreach (XmlNode x in nodelist)
                         {
                             foreach (XmlNode itr in x.ChildNodes)
@@ -736,12 +736,12 @@ namespace MusicSite
                                 switch (name)
                                 {
                                     case "title":
-                                        temp = temp + itr.InnerText;
+                                        InfoText = InfoText + itr.InnerText;
                                         break;
                                     case "author":
                                         break;
                                     case "content":
-                                        temp = temp + itr.InnerText;
+                                        InfoText = InfoText + itr.InnerText;
                                         break;
                                 }
                                 // The info file is rewritten for every child node with the text
@@ -749,7 +749,7 @@ namespace MusicSite
                                 // contents.
                                 StreamWriter writeConfigInfo = System.IO.File.CreateText(SavePath + Path.DirectorySeparatorChar + SongDirectory + Path.DirectorySeparatorChar + "小站信息.txt");
                                 AddMessage = "";
-                                writeConfigInfo.WriteLine(temp);
+                                writeConfigInfo.WriteLine(InfoText);
                                 writeConfigInfo.Close();
                             }
                         }
