@@ -613,7 +613,7 @@ namespace MusicSite
                 {
                     totalDownloadedByte = osize + totalDownloadedByte;
                             ConfigurationManager.RefreshSection("appSettings");
-                            tishi.Text = AllText + " | 剩余" + listView1.CheckedItems.Count + Unit + " | 已下载" + num + Unit + " | 当前已下载：" + totalDownloadedByte / 1024 + " KB";                        
+                            tishi.Text = AllText + " | 剩余" + listView1.CheckedItems.Count + Unit + " | 已下载" + num + Unit + " | 当前已下载：" + (totalDownloadedByte / 1024) + " KB";                        
                     so.Write(by, 0, osize); 
                     Prog.Value = (int)Math.Min(totalDownloadedByte, Prog.Maximum);
                     osize = st.Read(by, 0, by.Length);
